@@ -754,6 +754,7 @@ namespace AngerManagement2
         private void DrawHead()
         {
 
+            GraphicsDevice.DepthStencilState = DepthStencilState.Default;
             DrawModelFBXLighted(ref Head, ref HeadMatrix, ref HeadCam, true);
         }
 
@@ -775,7 +776,6 @@ namespace AngerManagement2
                 }
                 mesh.Draw();
             }
-            GraphicsDevice.RenderState.PointSpriteEnable = false;
         }
 
         private void UpdateHead()
@@ -1692,7 +1692,7 @@ namespace AngerManagement2
 
         private void DrawActualGame(GameTime gameTime)
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(Background, Vector2.Zero, Color.White);
             DrawFries();
             DrawLives();
@@ -1700,7 +1700,7 @@ namespace AngerManagement2
             spriteBatch.Draw(LincolnBody, Vector2.Zero, Color.White);
             spriteBatch.End();
             DrawHead();
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(Filter, Vector2.Zero, Color.White);
             emitter[0].Draw(ref spriteBatch);
             if (MultiPlayer)
@@ -1913,7 +1913,7 @@ namespace AngerManagement2
 
         private void DrawAngerMeter()
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(AngerMeterBackground, Vector2.Zero, Color.White);
             spriteBatch.Draw(LincolnJaw, new Vector2(0, (100 * currentVib + (float)(RockRand.NextDouble() * ((currentVib) * 10f) * minusVal))), Color.White);
             if (Guide.IsTrialMode)
@@ -1965,7 +1965,7 @@ namespace AngerManagement2
 
         private void DrawIntro()
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(IntroScreen, Vector2.Zero, Color.White);
             if (EverythingLoaded)
             {
@@ -2107,8 +2107,8 @@ namespace AngerManagement2
 
         private void DrawMenu()
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
-            spriteBatch.Draw(MenuBackground, Vector2.Zero, Color.White);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
+            spriteBatch.Draw(MenuBackground, Vector2.Zero, Microsoft.Xna.Framework.Color.White);
             float Size;
             Color Color;
             for (int i = 0; i < MainMenuOptions.Count; i++)
@@ -2262,7 +2262,7 @@ namespace AngerManagement2
 
         private void DrawCredits()
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(CreditsScreen, Vector2.Zero, Color.White);
             if (!(CreditScareCount <= 0 || CreditScareCount >= 20))
             {
@@ -2320,7 +2320,7 @@ namespace AngerManagement2
 
         private void DrawTransition()
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(TransitionTexture, new Vector2(TransitionX, 0), Color.White);
             spriteBatch.End();
         }
@@ -2633,7 +2633,7 @@ namespace AngerManagement2
             }
             else A1minusVal = 1;
 
-            A1spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            A1spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             base.GraphicsDevice.Clear(Color.Black);
             if (Guide.IsTrialMode)
             {
@@ -3378,7 +3378,7 @@ namespace AngerManagement2
         {
             if (A1evolved)
             {
-                A1spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Texture, SaveStateMode.SaveState);
+                A1spriteBatch.Begin(SpriteSortMode.Texture, BlendState.Additive);
                 A1spriteBatch.Draw(A1t_background, new Rectangle(0, 0, A1t_background.Width, A1t_background.Height), Color.White);
                 A1spriteBatch.End();
             }
@@ -3746,7 +3746,7 @@ namespace AngerManagement2
         /// </summary> 
         public void A1UpdateIntro(GameTime gameTime)
         {
-            A1spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
+            A1spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied);
             Vector2 Pos;
             switch (A1IntroState)
             {
