@@ -49,16 +49,10 @@ namespace AngerManagement2.Tests
         {
             Guide.IsTrialMode = true;
             Gamer.SignedInGamers.Clear();
+            // Not disposed: SDL_Quit at Dispose leaves Mesa's GLX unable to make the next game's context.
             GameRun game = new GameRun(script);
             HeldKeys.Clear();
-            try
-            {
-                game.Run();
-            }
-            finally
-            {
-                game.Dispose();
-            }
+            game.Run();
             game.Failure?.Throw();
             Assert.True(game.Finished || exits, "the game ended before its script");
             Assert.True(!game.Finished || !exits, "the game did not end by itself");
@@ -170,11 +164,21 @@ namespace AngerManagement2.Tests
             return condition;
         }
 
-        public IEnumerable Press(Keys key, int frames = 2)
+        public void Down(Keys key)
         {
             HeldKeys.Add(key);
-            yield return frames;
+        }
+
+        public void Up(Keys key)
+        {
             HeldKeys.Remove(key);
+        }
+
+        public IEnumerable Press(Keys key, int frames = 2)
+        {
+            Down(key);
+            yield return frames;
+            Up(key);
             yield return 1;
         }
 
