@@ -254,7 +254,7 @@ namespace AngerManagement2.Tests
 
         public class Pad
         {
-            public const int A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6;
+            public const int A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6, DPadUp = 11;
             [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate int AttachVirtual(int type, int axes, int buttons, int hats);
             [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate IntPtr Open(int index);
             [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate int SetButton(IntPtr joystick, int button, byte value);
@@ -275,11 +275,16 @@ namespace AngerManagement2.Tests
                 Joystick = Function<Open>("SDL_JoystickOpen")(Index);
             }
 
+            public void Down(int button, byte value = 1)
+            {
+                Function<SetButton>("SDL_JoystickSetVirtualButton")(Joystick, button, value);
+            }
+
             public IEnumerable Press(int button, int frames = 2)
             {
-                Function<SetButton>("SDL_JoystickSetVirtualButton")(Joystick, button, 1);
+                Down(button);
                 yield return frames;
-                Function<SetButton>("SDL_JoystickSetVirtualButton")(Joystick, button, 0);
+                Down(button, 0);
                 yield return 2;
             }
 

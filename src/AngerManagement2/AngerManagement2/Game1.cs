@@ -411,7 +411,7 @@ namespace AngerManagement2
         float A1currentVib = 0;
         int A1menuCount = 0;
         List<string> A1MenuItems = new List<string>();
-        int A1signInCount = 0;
+        int A1signInCount = 120;
         float A1ArrowRotation = 0;
         int A1minusVal = 0;
         float A1OOpitch;
@@ -2958,13 +2958,13 @@ namespace AngerManagement2
                 A1gamePadState2 = GamePad.GetState(A1secondPlayerIndex);
                 if (A1gamePadState2.DPad.Up == ButtonState.Pressed || A1gamePadState2.IsButtonDown(Buttons.LeftThumbstickUp))
                 {
-                    A1paddle2.pos.Y -= A1paddle1.speed;
+                    A1paddle2.pos.Y -= A1paddle2.speed;
                 }
                 else
                 {
                     if (A1gamePadState2.DPad.Down == ButtonState.Pressed || A1gamePadState2.IsButtonDown(Buttons.LeftThumbstickDown))
                     {
-                        A1paddle2.pos.Y += A1paddle1.speed;
+                        A1paddle2.pos.Y += A1paddle2.speed;
                     }
                 }
             }
