@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -44,19 +44,56 @@ namespace AngerManagement2.Tests
             Scripts.Push(script(this).GetEnumerator());
         }
 
-        /// <summary>Runs the game until the script ends (or, with exits, until the game ends by itself).</summary>
-        public static GameRun Play(Func<GameRun, IEnumerable> script, bool exits = false)
+        static bool InChild = false;
+
+        /// <summary>
+        /// Runs the calling test in a process of its own, where the game runs until the script ends
+        /// (or, with exits, until the game ends by itself), then afterRun. One game a process: a second
+        /// MonoGame game in the same process crashes Mesa's GLX, whether the first is disposed or not.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void Play(Func<GameRun, IEnumerable> script, bool exits = false, Action<GameRun> afterRun = null)
         {
-            Guide.IsTrialMode = true;
-            Gamer.SignedInGamers.Clear();
-            // Not disposed: SDL_Quit at Dispose leaves Mesa's GLX unable to make the next game's context.
+            if (!InChild)
+            {
+                MethodBase test = new StackFrame(1).GetMethod();
+                ProcessStartInfo start = new ProcessStartInfo("dotnet");
+                start.ArgumentList.Add(typeof(GameRun).Assembly.Location);
+                start.ArgumentList.Add(test.DeclaringType.FullName);
+                start.ArgumentList.Add(test.Name);
+                start.RedirectStandardError = true;
+                using (Process child = Process.Start(start))
+                {
+                    string errors = child.StandardError.ReadToEnd();
+                    child.WaitForExit();
+                    Assert.True(child.ExitCode == 0, errors);
+                }
+                return;
+            }
             GameRun game = new GameRun(script);
             HeldKeys.Clear();
             game.Run();
             game.Failure?.Throw();
             Assert.True(game.Finished || exits, "the game ended before its script");
             Assert.True(!game.Finished || !exits, "the game did not end by itself");
-            return game;
+            afterRun?.Invoke(game);
+        }
+
+        /// <summary>The test process's own start: runs one test (class and method named) with its game.</summary>
+        public static int Main(string[] args)
+        {
+            InChild = true;
+            Type type = typeof(GameRun).Assembly.GetType(args[0]);
+            try
+            {
+                type.GetMethod(args[1]).Invoke(Activator.CreateInstance(type), null);
+                return 0;
+            }
+            catch (TargetInvocationException e)
+            {
+                Console.Error.WriteLine(e.InnerException);
+                return 1;
+            }
         }
 
         protected override void Update(GameTime gameTime)

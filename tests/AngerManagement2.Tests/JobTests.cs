@@ -245,7 +245,11 @@ namespace AngerManagement2.Tests
         [Fact]
         public void ExitShowsTheTrialQuitScreenBGoesBackAndEnterEndsTheGameAndItsLoader()
         {
-            GameRun game = GameRun.Play(g => Exit(g), exits: true);
+            GameRun.Play(g => Exit(g), exits: true, afterRun: LoaderStopped);
+        }
+
+        static void LoaderStopped(GameRun game)
+        {
             bool ran = false;
             game.Get<Lotus.Threading.ManagedThread>("IntroThread").AddTask(new Lotus.Threading.ThreadTask(() => ran = true));
             System.Threading.Thread.Sleep(200);
