@@ -103,6 +103,7 @@ namespace AngerManagement2.Tests
                 rocks[i].Velocity = Vector2.Zero;
             }
             Ship ship = g.Get<List<Ship>>("Ships")[0];
+            ship.Velocity = Vector2.Zero;
             int time = g.Get<int>("TimeRemaining");
             Assert.Equal(0, ship.Rotation);
             yield return g.Hold(Keys.Right, 5);
