@@ -57,7 +57,7 @@ namespace AngerManagement2.Tests
             yield return g.Press(Keys.Enter);
             Assert.Equal(Arcade, g.Get<int>("A1ActiveUpdate"));
             yield return g.Until(() => g.Get<bool>("A1TransitionDone"));
-            yield return g.Hold(Keys.Up, 200);
+            yield return g.Press(Keys.Up, 200);
             Assert.InRange(g.Get<float>("A1currentVib"), 0.745f, 0.755f);
             yield return g.Press(Keys.Enter);
             Assert.Equal(Game, g.Get<int>("A1ActiveUpdate"));

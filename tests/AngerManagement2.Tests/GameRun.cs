@@ -28,7 +28,6 @@ namespace AngerManagement2.Tests
         }
 
         readonly Stack<IEnumerator> Scripts = new Stack<IEnumerator>();
-        readonly List<Pad> Pads = new List<Pad>();
         readonly Stopwatch Waited = new Stopwatch();
         int WaitFrames;
         Func<bool> WaitFor;
@@ -71,7 +70,6 @@ namespace AngerManagement2.Tests
                 return;
             }
             GameRun game = new GameRun(script);
-            HeldKeys.Clear();
             game.Run();
             game.Failure?.Throw();
             Assert.True(game.Finished || exits, "the game ended before its script");
@@ -106,7 +104,7 @@ namespace AngerManagement2.Tests
             catch (Exception e)
             {
                 Failure = ExceptionDispatchInfo.Capture(e);
-                End();
+                Exit();
             }
         }
 
@@ -149,15 +147,6 @@ namespace AngerManagement2.Tests
                 Scripts.Push(((IEnumerable)next).GetEnumerator());
             }
             Finished = true;
-            End();
-        }
-
-        void End()
-        {
-            foreach (Pad pad in Enumerable.Reverse(Pads))
-                pad.Detach();
-            Pads.Clear();
-            HeldKeys.Clear();
             Exit();
         }
 
@@ -217,11 +206,6 @@ namespace AngerManagement2.Tests
             yield return frames;
             Up(key);
             yield return 1;
-        }
-
-        public IEnumerable Hold(Keys key, int frames)
-        {
-            return Press(key, frames);
         }
 
         /// <summary>Press keys one after another, each pressed and let go.</summary>
@@ -284,9 +268,7 @@ namespace AngerManagement2.Tests
         /// <summary>A pad on SDL's virtual joystick, which GamePad.GetState reports as the next player.</summary>
         public Pad AttachPad()
         {
-            Pad pad = new Pad();
-            Pads.Add(pad);
-            return pad;
+            return new Pad();
         }
 
         public class Pad
@@ -295,10 +277,7 @@ namespace AngerManagement2.Tests
             [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate int AttachVirtual(int type, int axes, int buttons, int hats);
             [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate IntPtr Open(int index);
             [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate int SetButton(IntPtr joystick, int button, byte value);
-            [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate int DetachVirtual(int index);
-            [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate void Close(IntPtr joystick);
             static readonly IntPtr Sdl = (IntPtr)typeof(Game).Assembly.GetType("Sdl").GetField("NativeLibrary", Any).GetValue(null);
-            readonly int Index;
             readonly IntPtr Joystick;
 
             static T Function<T>(string name)
@@ -308,8 +287,8 @@ namespace AngerManagement2.Tests
 
             public Pad()
             {
-                Index = Function<AttachVirtual>("SDL_JoystickAttachVirtual")(1, 6, 15, 0);
-                Joystick = Function<Open>("SDL_JoystickOpen")(Index);
+                int index = Function<AttachVirtual>("SDL_JoystickAttachVirtual")(1, 6, 15, 0);
+                Joystick = Function<Open>("SDL_JoystickOpen")(index);
             }
 
             public void Down(int button, byte value = 1)
@@ -323,12 +302,6 @@ namespace AngerManagement2.Tests
                 yield return frames;
                 Down(button, 0);
                 yield return 2;
-            }
-
-            public void Detach()
-            {
-                Function<Close>("SDL_JoystickClose")(Joystick);
-                Function<DetachVirtual>("SDL_JoystickDetachVirtual")(Index);
             }
         }
     }

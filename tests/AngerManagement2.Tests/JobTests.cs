@@ -75,12 +75,12 @@ namespace AngerManagement2.Tests
             yield return g.ToMenu();
             yield return g.Choose(0);
             yield return g.Until(() => g.State == "AngerMeter" && !g.Get<bool>("TransitionActive"));
-            yield return g.Hold(Keys.Right, 120);
+            yield return g.Press(Keys.Right, 120);
             Assert.InRange(g.Get<float>("currentVib"), 0.745f, 0.755f);
             Assert.Equal(3, g.Get<int>("AngerLevel"));
             yield return g.Capture(new Rectangle(0, 0, 100, 100));
             Assert.True(g.Count(new Color(255, 200, 0)) > 9000);
-            yield return g.Hold(Keys.Left, 60);
+            yield return g.Press(Keys.Left, 60);
             Assert.InRange(g.Get<float>("currentVib"), 0.4f, 0.5f);
             Assert.Equal(2, g.Get<int>("AngerLevel"));
             yield return g.Press(Keys.B);
@@ -106,7 +106,7 @@ namespace AngerManagement2.Tests
             ship.Velocity = Vector2.Zero;
             int time = g.Get<int>("TimeRemaining");
             Assert.Equal(0, ship.Rotation);
-            yield return g.Hold(Keys.Right, 5);
+            yield return g.Press(Keys.Right, 5);
             Assert.True(ship.Rotation > 0.4f);
             Assert.Equal(0, ship.Velocity.Length());
             g.Down(Keys.Up);

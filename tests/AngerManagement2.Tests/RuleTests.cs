@@ -161,7 +161,7 @@ namespace AngerManagement2.Tests
             yield return g.ToMenu();
             yield return g.Choose(0);
             yield return g.Until(() => g.State == "AngerMeter" && !g.Get<bool>("TransitionActive"));
-            yield return g.Hold(Keys.Right, 120);
+            yield return g.Press(Keys.Right, 120);
             Assert.Equal(1f, g.Get<float>("currentVib"));
             Assert.Equal(5, g.Get<int>("AngerLevel"));
             yield return g.Capture(new Rectangle(0, 0, 100, 100));
