@@ -171,7 +171,7 @@ namespace AngerManagement2.Tests
         }
 
         [Fact]
-        public void SecondPadFoundStartsATwoShipRoundWithFourLivesAndHalfTheTime()
+        public void SecondPadFoundStartsATwoShipRoundWithFourLivesAndHalfTheTimeAndTouchingShipsBounce()
         {
             GameRun.Play(g => TwoPlayers(g));
         }
@@ -196,6 +196,15 @@ namespace AngerManagement2.Tests
             Assert.Equal(2, g.Get<List<Ship>>("Ships").Count);
             Assert.Equal(4, g.Get<int>("Lives"));
             Assert.Equal((7000 - g.Get<int>("AngerLevel") * 200) / 2, g.Get<int>("TimeMultiplier"));
+
+            List<Ship> ships = g.Get<List<Ship>>("Ships");
+            g.Get<List<Rock>>("Rocks").Clear();
+            ships[0].Position = new Vector2(600, 400);
+            ships[0].Velocity = new Vector2(1, 0);
+            ships[1].Position = new Vector2(620, 400);
+            ships[1].Velocity = new Vector2(-1, 0);
+            g.Call("UpdateShips");
+            Assert.True(ships[0].Velocity.X < 0 && ships[1].Velocity.X > 0);
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace AngerManagement2.Tests
         }
 
         [Fact]
-        public void RocksSplitThreeToTwoToOneScoreAndWrapAndShotsHitWrapAndExpire()
+        public void TouchingRocksBounceRocksSplitThreeToTwoToOneScoreAndWrapAndShotsHitWrapAndExpire()
         {
             GameRun.Play(g => Rocks(g));
         }
@@ -70,6 +70,12 @@ namespace AngerManagement2.Tests
             shots.Add(Shot(new Vector2(640, 651)));
             g.Call("UpdateShots");
             Assert.Equal(150, ShotField<Vector2>(shots[0], "Position").Y);
+
+            rocks.Clear();
+            rocks.Add(new Rock(new Vector2(600, 400), new Vector2(1, 0), 1, 100));
+            rocks.Add(new Rock(new Vector2(620, 400), new Vector2(-1, 0), 1, 100));
+            g.Call("UpdateRocks");
+            Assert.True(rocks[0].Velocity.X < 0 && rocks[1].Velocity.X > 0);
         }
 
         [Fact]

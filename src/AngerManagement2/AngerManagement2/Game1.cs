@@ -849,9 +849,9 @@ namespace AngerManagement2
 
                 for (int Rock2 = 0; Rock2 < Rocks.Count; Rock2++)
                 {
-                    if (Rock1 != Rock2)
+                    if (Rock1 < Rock2)
                     {
-                        if (CheckCollision(Rocks[Rock1], Rocks[Rock2]))
+                        if (CheckCollision(Rocks[Rock1], Rocks[Rock2]) || CheckCollision(Rocks[Rock2], Rocks[Rock1]))
                         {
                             TempVelo = Rocks[Rock1].Velocity;
                             Rocks[Rock1].Velocity = Rocks[Rock2].Velocity;
@@ -1021,7 +1021,7 @@ namespace AngerManagement2
                 {
                     Ships[i].Rotation += MathHelper.TwoPi;
                 }
-                if (MultiPlayer)
+                if (MultiPlayer && i == 1)
                 {
                     if (CheckCollision(Ships[0], Ships[1]))
                     {
@@ -1415,7 +1415,7 @@ namespace AngerManagement2
                 Ships[ShipIndex].Rotation -= CS.ThumbSticks.Left.X * 0.09f;
             }
 
-            if (KS.IsKeyDown(Keys.Up) || CS.IsButtonDown(Buttons.B) || CS.IsButtonDown(Buttons.LeftShoulder) || CS.Triggers.Left > 0)
+            if ((ShipIndex == 0 && KS.IsKeyDown(Keys.Up)) || CS.IsButtonDown(Buttons.B) || CS.IsButtonDown(Buttons.LeftShoulder) || CS.Triggers.Left > 0)
             {
                 if (ShipThrust[ShipIndex].State == SoundState.Paused)
                 {
@@ -1432,7 +1432,7 @@ namespace AngerManagement2
                 ShipThrust[ShipIndex].Pause();
             }
 
-            if (CheckInput(Keys.Space) || CS.Triggers.Right > 0 || CS.IsButtonDown(Buttons.A) || CS.IsButtonDown(Buttons.RightShoulder))
+            if ((ShipIndex == 0 && CheckInput(Keys.Space)) || CS.Triggers.Right > 0 || CS.IsButtonDown(Buttons.A) || CS.IsButtonDown(Buttons.RightShoulder))
             {
                 if (Ships[ShipIndex].FireCount < 0)
                 {
