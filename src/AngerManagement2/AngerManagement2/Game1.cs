@@ -223,7 +223,7 @@ namespace AngerManagement2
 
         private const int A1AngerOffset = 0;
 
-        #region Variable Rarity
+        #region Anger 1 Pong Variables
         Texture2D A1t_paddle1;
         Texture2D A1t_paddle2;
         Texture2D A1t_ball;
@@ -1994,24 +1994,24 @@ namespace AngerManagement2
             MenuClick = Content.Load<SoundEffect>("Menu/Click");
             find2PlayerScreen = Content.Load<Texture2D>("Menu/FindPlayer2");
 
-            float Functional = 0;
-            float Odd = 1.1f;
+            float OptionIndex = 0;
+            float MenuSpaceScale = 1.1f;
             Vector2 MenuSpaceOffset = new Vector2(0, 50);
             Vector2 MenuOffset = new Vector2(200, 400);
-            MainMenuOptions.Add(new MenuOption("I Have No Friends Mode (One Player)", MenuOffset + Functional * MenuSpaceOffset * Odd));
-            Functional++;
-            MainMenuOptions.Add(new MenuOption("I'm Too Pansy To Face It Alone Mode (Two Player)", MenuOffset + Functional * MenuSpaceOffset * Odd));
-            Functional++;
-            MainMenuOptions.Add(new MenuOption("Who?", MenuOffset + Functional * MenuSpaceOffset * Odd));
-            Functional++;
+            MainMenuOptions.Add(new MenuOption("I Have No Friends Mode (One Player)", MenuOffset + OptionIndex * MenuSpaceOffset * MenuSpaceScale));
+            OptionIndex++;
+            MainMenuOptions.Add(new MenuOption("I'm Too Pansy To Face It Alone Mode (Two Player)", MenuOffset + OptionIndex * MenuSpaceOffset * MenuSpaceScale));
+            OptionIndex++;
+            MainMenuOptions.Add(new MenuOption("Who?", MenuOffset + OptionIndex * MenuSpaceOffset * MenuSpaceScale));
+            OptionIndex++;
             MusicMenuOption = "Turn Off Crappy Music";
             MusicMenuOtherOption = MusicMenuOption + " (Sucker)";
-            MainMenuOptions.Add(new MenuOption(MusicMenuOption, MenuOffset + Functional * MenuSpaceOffset * Odd));
-            Functional++;
-            MainMenuOptions.Add(new MenuOption("Play Anger Management 1", MenuOffset + Functional * MenuSpaceOffset * Odd));
-            Functional++;
-            MainMenuOptions.Add(new MenuOption("I Fail at Life (Exit)", MenuOffset + Functional * MenuSpaceOffset * Odd));
-            Functional++;
+            MainMenuOptions.Add(new MenuOption(MusicMenuOption, MenuOffset + OptionIndex * MenuSpaceOffset * MenuSpaceScale));
+            OptionIndex++;
+            MainMenuOptions.Add(new MenuOption("Play Anger Management 1", MenuOffset + OptionIndex * MenuSpaceOffset * MenuSpaceScale));
+            OptionIndex++;
+            MainMenuOptions.Add(new MenuOption("I Fail at Life (Exit)", MenuOffset + OptionIndex * MenuSpaceOffset * MenuSpaceScale));
+            OptionIndex++;
         }
 
         private void UpdateMenu(GameTime gameTime)
