@@ -26,7 +26,6 @@ namespace AngerManagement2
         SpriteBatch spriteBatch;
         GamerServicesComponent GamerServices;
 
-        /// Begin Variable
         #region Game Variables
         private Texture2D Rock3;
         private Texture2D Rock2;
@@ -218,7 +217,6 @@ namespace AngerManagement2
         string LivesString = "";
         #endregion End Variables
 
-        /// Begin Anger 1
         #region Anger 1 Variables
 
         private const int A1AngerOffset = 0;
@@ -437,7 +435,6 @@ namespace AngerManagement2
         #endregion
 
         #endregion
-        /// End Anger 1
 
         private class FrenchFry
         {
@@ -512,7 +509,6 @@ namespace AngerManagement2
             A1ActiveContent = new ContentManager(Content.ServiceProvider, "Content");
         }
 
-        /// Intialization Methods
         #region Intialization Methods
         /// <summary>
         /// Allows the game to perform any initialization it needs to before starting to run.
@@ -2391,7 +2387,6 @@ namespace AngerManagement2
         }
 
 
-        /// Begin Anger 1 Stuff
         #region Anger 1 Methods
         /// <summary>
         /// Load everything in Anger 1
@@ -4012,6 +4007,5 @@ namespace AngerManagement2
             }
         }
         #endregion
-        /// End Anger 1 Stuff
     }
 }
