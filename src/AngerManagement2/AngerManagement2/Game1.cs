@@ -63,14 +63,14 @@ namespace AngerManagement2
         private bool bInitialized;
         private bool EverythingLoaded = false;
 
-        private List<Shot> Shots = new List<Game1.Shot>();
+        private List<Shot> Shots = new List<Shot>();
         private List<Rock> Rocks = new List<Rock>();
         private Vector2 TempVelo = Vector2.Zero;
         private int NumRocksToAdd = 0;
         private int AngerLevel = 6;
         private int ScoreColorCount = 0;
         private bool Anger1Active = false;
-        private ParticleEffects.ParticleEmitter[] emitter = new ParticleEmitter[2];
+        private ParticleEmitter[] emitter = new ParticleEmitter[2];
         private List<Ship> Ships = new List<Ship>();
 
         private List<MovieInstance> BulletExplosions = new List<MovieInstance>();
@@ -612,7 +612,7 @@ namespace AngerManagement2
             HelpStringCount--;
             if (HelpStringCount < 0)
             {
-                HelpStringCount = (int)RockRand.Next(100) + 100;
+                HelpStringCount = RockRand.Next(100) + 100;
                 GetNewHelpString();
             }
         }
@@ -665,7 +665,7 @@ namespace AngerManagement2
 
         private void UpdatePotatoPos()
         {
-            PotatoPos = new Vector2(0, (1f - ((float)TimeRemaining / (float)TimeMultiplier)) * 77);
+            PotatoPos = new Vector2(0, (1f - ((float)TimeRemaining / TimeMultiplier)) * 77);
         }
 
         private void LoadHead()
@@ -679,7 +679,7 @@ namespace AngerManagement2
 
             float nearClip, farClip;
             nearClip = 1f; farClip = 300f;
-            projectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(60), (float)defaultViewport.Width / (float)defaultViewport.Height, nearClip, farClip);
+            projectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(60), (float)defaultViewport.Width / defaultViewport.Height, nearClip, farClip);
             HeadCam.myProjection = projectionMatrix;
 
             HeadCam.myPosition = new Vector3(0, 0, -5);
@@ -1340,10 +1340,7 @@ namespace AngerManagement2
                 else colorUp = true;
             }
             VariableColor = new Color(R, G, B);
-            float inverseR = (float)(1f - R);
-            float inverseG = (float)(1f - G);
-            float inverseB = (float)(1f - B);
-            InverseVariableColor = new Color(inverseR, inverseG, inverseB);
+            InverseVariableColor = new Color(1f - R, 1f - G, 1f - B);
         }
 
         private bool CheckInput(Buttons Button, ref GamePadState Current, ref GamePadState Last)
@@ -1627,7 +1624,7 @@ namespace AngerManagement2
             if (!Paused)
             {
                 UpdateHelpString();
-                if ((int)(RockRand.Next(30)) == 2)
+                if (RockRand.Next(30) == 2)
                 {
                     AddFry();
                 }
@@ -1755,7 +1752,7 @@ namespace AngerManagement2
             spriteBatch.Draw(Border, Vector2.Zero, Color.White);
             spriteBatch.Draw(SpeechBubble, new Rectangle(284, 170, Math.Max(8, HelpString.Length) * 25, 90), Color.White);
             Color OutPutColor = Color.Red;
-            int TimePercentage = (int)(((float)TimeRemaining / (float)TimeMultiplier) * 100);
+            int TimePercentage = (int)(((float)TimeRemaining / TimeMultiplier) * 100);
             if (TimePercentage < 10)
             {
                 ColorCount--;
@@ -1768,7 +1765,7 @@ namespace AngerManagement2
                     ColorCount = 30;
                 }
             }
-            spriteBatch.DrawString(spriteFont, "Potato " + TimePercentage + "%\n" + HelpString, new Vector2(330 + ((float)HelpString.Length * 2), 175), OutPutColor);
+            spriteBatch.DrawString(spriteFont, "Potato " + TimePercentage + "%\n" + HelpString, new Vector2(330 + (HelpString.Length * 2), 175), OutPutColor);
 
             if (Paused)
             {
@@ -1834,7 +1831,7 @@ namespace AngerManagement2
 
             OOinst.Pitch = OOpitch;
             OOinst.Volume = 0.1f;
-            if ((int)(RockRand.Next(2)) == 0)
+            if (RockRand.Next(2) == 0)
             {
                 minusVal = -1;
             }
@@ -2622,7 +2619,7 @@ namespace AngerManagement2
                 A1OOinst.Play();
             }
             A1OOinst.Pitch = A1OOpitch;
-            if ((int)(A1rand.Next(2)) == 0)
+            if (A1rand.Next(2) == 0)
             {
                 A1minusVal = -1;
             }
@@ -2921,10 +2918,8 @@ namespace AngerManagement2
         {
             A1kState = Keyboard.GetState();
             Keys[] pressedKeys = A1kState.GetPressedKeys();
-            Keys key;
-            foreach (Keys thisKey in pressedKeys)
+            foreach (Keys key in pressedKeys)
             {
-                key = thisKey;
                 if (key == Keys.Up)
                 {
                     A1paddle1.pos.Y -= A1paddle1.speed;
@@ -3210,14 +3205,14 @@ namespace AngerManagement2
 
         private void A1DetermineAnger()
         {
-            int angerCount = A1level + 1 + 1;
-            if ((int)(A1rand.Next(150 - (A1level * 12))) == 2)
+            int angerCount = A1level + 2;
+            if (A1rand.Next(150 - (A1level * 12)) == 2)
             {
                 A1UpdateAnger(A1rand.Next(angerCount), 1);
             }
             if (A1numplayers == 2)
             {
-                if ((int)(A1rand.Next(150 - (A1level * 12))) == 2)
+                if (A1rand.Next(150 - (A1level * 12)) == 2)
                 {
                     A1UpdateAnger(A1rand.Next(angerCount), 2);
                 }
