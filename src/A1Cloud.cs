@@ -9,7 +9,7 @@ namespace GameTraining360
     /// </summary>
     class A1Cloud
     {
-        private static Random Height = new Random();
+        private static Random HeightRand = new Random();
         public Vector2 Pos;
         public int speed;
         public Texture2D texture;
@@ -18,7 +18,7 @@ namespace GameTraining360
         {
             this.speed = speed;
             this.texture = texture;
-            Pos = new Vector2(1280, Height.Next(0, 300));
+            Pos = new Vector2(1280, HeightRand.Next(0, 300));
         }
     }
 

@@ -5,7 +5,7 @@ namespace GT2Anger
 {
     class Ball
     {
-        private static Random Serve = new Random();
+        private static Random ServeRand = new Random();
         public Point pos;
         public int h_speed;
         public int v_speed;
@@ -14,8 +14,8 @@ namespace GT2Anger
         public Ball(int x, int y)
         {
             pos = new Point(x, y);
-            h_speed = Serve.Next(2) == 0 ? -4 : 4;
-            v_speed = Serve.Next(2) == 0 ? -3 : 3;
+            h_speed = ServeRand.Next(2) == 0 ? -4 : 4;
+            v_speed = ServeRand.Next(2) == 0 ? -3 : 3;
             Rotation = 0f;
         }
     }
